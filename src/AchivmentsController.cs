@@ -241,6 +241,14 @@ public class AchivmentsController : MonoBehaviour
                     straightsLev++;
                 }
             }
+            if (s.type == AchivmentsController.AchivmentType.getFlush)
+            {
+                if (flushsLev < s.levels.Length && s.levels[flushsLev].needed <= flushs)
+                {
+                    OnAhive(s.type, flushsLev, i);
+                    flushsLev++;
+                }
+            }
             if (s.type == AchivmentsController.AchivmentType.getFullHouse)
             {
                 if (fullHousesLev < s.levels.Length && s.levels[fullHousesLev].needed <= fullHouses)
@@ -332,6 +340,10 @@ public class AchivmentsController : MonoBehaviour
         {
             return straights;
         }
+        if (a == AchivmentType.getFlush)
+        {
+            return flushs;
+        }
         if (a == AchivmentType.getFullHouse)
         {
             return fullHouses;
@@ -371,7 +383,6 @@ public class AchivmentsController : MonoBehaviour
             return hittedOnRivers;
         }
 
-        // Types not listed here report 0.
         return 0;
     }
 
@@ -392,6 +403,10 @@ public class AchivmentsController : MonoBehaviour
         if (a == AchivmentType.getStraight)
         {
             return straightsLev;
+        }
+        if (a == AchivmentType.getFlush)
+        {
+            return flushsLev;
         }
         if (a == AchivmentType.getFullHouse)
         {
