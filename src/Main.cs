@@ -261,6 +261,7 @@ public class Main : MonoBehaviour {
 
     private void OnEnable()
     {
+        kombUIs = GameObject.FindGameObjectsWithTag("kombUI");
         if (LanguageKontrol.englishtex == null)
         {
             if (locales.Length > 0)
@@ -410,25 +411,12 @@ public class Main : MonoBehaviour {
             audioName = "AudioControl";
         }
 
-        if (PlayerPrefs.HasKey("sounds") && PlayerPrefs.GetInt("sounds") == 0)
-        {
-            GetComponent<AudioSource>().enabled = false;
-            if (GameObject.Find(audioName) != null)
-            {
-                GameObject.Find(audioName).GetComponent<AudioSource>().enabled = false;
-            }
-            settingsSounToggle.GetComponent<Toggle>().isOn = false;
-            settingsSounToggle.transform.FindChild("Text").GetComponent<Text>().text = myLanguage.off;
-        }
-
         if (PlayerPrefs.HasKey("volume"))
         {
             GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("volume");
             if (GameObject.Find(audioName) != null)
             {
-                // This sets the music volume from the slider before the slider is loaded from
-                // storage.
-                GameObject.Find(audioName).GetComponent<AudioSource>().volume = volumeSlider.GetComponent<Slider>().value;
+                GameObject.Find(audioName).GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("volume");
             }
             volumeSlider.GetComponent<Slider>().value = PlayerPrefs.GetFloat("volume");
         }
@@ -492,6 +480,17 @@ public class Main : MonoBehaviour {
             {
                 myLanguage = new LanguageKontrol();
             }
+        }
+
+        if (PlayerPrefs.HasKey("sounds") && PlayerPrefs.GetInt("sounds") == 0)
+        {
+            GetComponent<AudioSource>().enabled = false;
+            if (GameObject.Find(audioName) != null)
+            {
+                GameObject.Find(audioName).GetComponent<AudioSource>().enabled = false;
+            }
+            settingsSounToggle.GetComponent<Toggle>().isOn = false;
+            settingsSounToggle.transform.FindChild("Text").GetComponent<Text>().text = myLanguage.off;
         }
 
         main = this;
