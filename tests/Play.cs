@@ -34,17 +34,18 @@ public abstract class Play : IDisposable
 	protected Play()
 	{
 		Engine.Quit();
-		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Load(null);
 		Console.SetError(log);
 	}
 
 	public void Dispose()
 	{
+		PlayerPrefs.Load(null);
 		Engine.Quit();
 		Console.SetError(error);
 	}
 
-	protected static void Start()
+	protected static void Start(string prefsFile = null)
 	{
 		foreach (KeyValuePair<FieldInfo, object> s in statics)
 		{
@@ -52,7 +53,7 @@ public abstract class Play : IDisposable
 		}
 		Time.time = 0;
 		UnityPurchasing.paying = false;
-		Host.Start(null);
+		Host.Start(prefsFile);
 	}
 
 	/// <summary>
