@@ -20,7 +20,7 @@ namespace UnityEngine
 	}
 
 	public enum RuntimePlatform { Android, IPhonePlayer }
-	public enum SystemLanguage { English, Russian }
+	public enum SystemLanguage { English }
 
 	/// <summary>
 	/// The game runs as the Android player, not in the editor, in English.
