@@ -256,8 +256,9 @@ Hands Won|handsWon|10:1000 50:5000 200:20000";
 			Make(row, "Text Text \"" + name + (name == "One Pair" ? " (jack or better)" : "") + "\"");
 			Make(row, "Prise Text \"x" + (Main.Bet.GetPersents(Mast.parse(name, new LanguageKontrol())) + 1) + "\"");
 			row = Make(Find("Canvas/Bets/View"), key + " Button").transform;
-			Make(Make(row, "Layout").transform, "Text Text \"" + name + "\"");
-			Make(row.FindChild("Layout"), "Image Image");
+			Transform layout = Make(row, "Layout").transform;
+			Make(layout, "Text Text \"" + name + "\"");
+			Make(layout, "Image Image");
 			Make(row, "Toggle -");
 		}
 		foreach (string stake in stakes)
