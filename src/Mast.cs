@@ -9,7 +9,7 @@ public enum MastNum { _2, _3, _4, _5, _6, _7, _8, _9, _10, J, Q, K, A }
 /// <summary>
 /// Poker hands, weakest first, so they compare with &lt; and &gt;.
 /// </summary>
-public enum Combination { nothing, highHand, onePair, twoPairs, threeOfKind, straight, flush, fullHouse, fourOfKind, straightFlush, royalFlush }
+public enum Combination { nothing, highHand = nothing, onePair, twoPairs, threeOfKind, straight, flush, fullHouse, fourOfKind, straightFlush, royalFlush }
 
 /// <summary>
 /// One playing card. Cards are compared by reference.

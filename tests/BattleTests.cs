@@ -52,6 +52,7 @@ public class BattleTests : Play
 	[InlineData("cj s5 s7 c7 c4", "qa ca", "c8 ha", 400, "Won", 1)]
 	[InlineData("h2 s5 c9 qj hk", "c3 q4", "s3 h4", 100, "draw", 0)]
 	[InlineData("cj s5 s7 c7 c4", "c8 ha", "qa ca", 0, "Lost", 0)]
+	[InlineData("s4 hq ca c8 h8", "qj s5", "s7 s3", 200, "Won", 1)]
 	public void ShowdownPaysTwiceTheStakeTimesTheBonusGivesItBackOnADrawOrTakesIt(string board, string mine, string rival, long money, string label, int won)
 	{
 		Start();
