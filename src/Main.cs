@@ -495,6 +495,26 @@ public class Main : MonoBehaviour {
 
         main = this;
 
+        if (PlayerPrefs.HasKey("money"))
+        {
+            // The balance may have been stored as a string, an int or a float under the same key.
+            // A positive int or float entry wins over the string and is then deleted, so the next
+            // save leaves only the string form.
+            totalMoney = parseLong(PlayerPrefs.GetString("money"));
+            if (PlayerPrefs.GetInt("money") > 0)
+            {
+                totalMoney = PlayerPrefs.GetInt("money");
+                PlayerPrefs.DeleteKey("money");
+            }
+            else
+            {
+                if (PlayerPrefs.GetFloat("money") > 0)
+                {
+                    totalMoney = (long)PlayerPrefs.GetFloat("money");
+                    PlayerPrefs.DeleteKey("money");
+                }
+            }
+        }
         // nextMoney of -1 means no stake was carried from the last scene, so the saved buy-in is
         // used. It is used only if it is at least 100 and affordable.
         if (nextMoney == -1 && PlayerPrefs.HasKey("buyin"))
@@ -533,26 +553,6 @@ public class Main : MonoBehaviour {
 
         parents.localScale = kardsScale.localScale;
 
-        if (PlayerPrefs.HasKey("money"))
-        {
-            // The balance may have been stored as a string, an int or a float under the same key.
-            // A positive int or float entry wins over the string and is then deleted, so the next
-            // save leaves only the string form.
-            totalMoney = parseLong(PlayerPrefs.GetString("money"));
-            if (PlayerPrefs.GetInt("money") > 0)
-            {
-                totalMoney = PlayerPrefs.GetInt("money");
-                PlayerPrefs.DeleteKey("money");
-            }
-            else
-            {
-                if (PlayerPrefs.GetFloat("money") > 0)
-                {
-                    totalMoney = (long)PlayerPrefs.GetFloat("money");
-                    PlayerPrefs.DeleteKey("money");
-                }
-            }
-        }
         // When the balance is under 100, a life is spent to reset the balance to the lose amount
         // of the current map step. The step index is clamped first so the map lookup stays in
         // range. Spending the last life starts a 30-minute wait.
@@ -637,7 +637,7 @@ public class Main : MonoBehaviour {
         // cleared.
         if (notShownMoneys)
         {
-            if (money <= totalMoney)
+            if (oltStavka <= totalMoney)
             {
                 money = oltStavka;
                 if (!isBattle)
@@ -1512,7 +1512,7 @@ public class Main : MonoBehaviour {
             totalMoney += money;
             // Mid-hand, the stored buy-in is the one actually paid. Otherwise it is the last
             // chosen stake, and only when that stake is positive.
-            PlayerPrefs.SetString("buyin", FirstBet.ToString());
+            PlayerPrefs.SetString("buyin", startMoney.ToString());
         }
         else
         {

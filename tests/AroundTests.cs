@@ -162,6 +162,10 @@ public class AroundTests : Play
 		Start(path);
 		Assert.Equal(new long[] { 4000, 1000, 2, 1, 1 }, new long[] { Main.totalMoney, Main.money, Main.lives, Main.spins, Main.progressLevel });
 		Assert.Equal(nextLive, Main.nextLive);
+		Do("pick Canvas/Lobby/Dropdown 2", "click StartBattle", "wait 3");
+		Engine.Quit();
+		Start(path);
+		Assert.Contains("[500]", Do("look"));
 		File.Delete(path);
 	}
 }

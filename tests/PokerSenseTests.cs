@@ -22,13 +22,13 @@ public class PokerSenseTests : Play
 		PlayerPrefs.SetInt("spins", 2);
 		PlayerPrefs.SetInt("lives", 4);
 		PlayerPrefs.SetInt("progress", 1);
-		PlayerPrefs.SetString("buyin", "500");
+		PlayerPrefs.SetString("buyin", "2000");
 		PlayerPrefs.SetFloat("volume", 0.5f);
 		Start();
-		Assert.Equal(new long[] { 4000, 2, 4, 1, 500 }, new long[] { Main.totalMoney, Main.spins, Main.lives, Main.progressLevel, Main.money });
+		Assert.Equal(new long[] { 4000, 2, 4, 1, 2000 }, new long[] { Main.totalMoney, Main.spins, Main.lives, Main.progressLevel, Main.money });
 		Assert.Equal(0.5f, Main.GetComponent<AudioSource>().volume);
 		Assert.Equal("4,000", Text("Canvas/Bar/Balance"));
-		Assert.Contains("[500]", Do("look"));
+		Assert.Contains("[2 000]", Do("look"));
 		Assert.Equal(52, Main.masts.Select(m => m.mastType + " " + m.mastNum).Distinct().Count());
 		Assert.Contains("Analytics session started", log.ToString());
 	}
@@ -144,6 +144,12 @@ public class PokerSenseTests : Play
 		Do("wait 1", "click LobbyGo");
 		Assert.Equal(900, Main.totalMoney);
 		Assert.True(Active("Canvas/Lobby"));
+		Assert.Equal(0, Find("Table/Root").childCount);
+		Main.totalMoney = 800;
+		Deal("c2 q3 h4 s7 c9 qt hk c3 s5", 500);
+		Do("click NextStreet", "click NextStreet", "click NextStreet", "wait 2", "click NextGame");
+		Assert.True(Active("Canvas/NoMoney"));
+		Assert.Equal(300, Main.totalMoney);
 		Assert.Equal(0, Find("Table/Root").childCount);
 	}
 
