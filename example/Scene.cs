@@ -120,6 +120,7 @@ Canvas Canvas
    Total Text =totalWin
   BuyIn =Main.resultsBuyin
    Dropdown Dropdown =resultDownUI >SetMoneyOnEnt
+    Template Canvas,BuyInSelector -
    Play Button ""Play""
   GameLogs Button =logsButton ""Game Logs""
  Shop =shopUI -
@@ -311,6 +312,7 @@ Hands Won|handsWon|10:1000 50:5000 200:20000";
 			Find(path).GetComponent<Dropdown>().options = stakes.Select(s => new Dropdown.OptionData(s)).ToList();
 		}
 		Find("Canvas/Lobby/Dropdown").GetComponent<Dropdown>().template = Find("Canvas/Lobby/Dropdown/Template");
+		Find("Canvas/Results/BuyIn/Dropdown").GetComponent<Dropdown>().template = Find("Canvas/Results/BuyIn/Dropdown/Template");
 		Find("Canvas/Settings/VolumeSlider").GetComponent<Slider>().value = 1f;
 		game.GetComponent<AchivmentsController>().settings = Achievements.Trim().Split('\n').Select(l => l.Split('|')).Select(a => new AchivmentsController.Settings
 		{

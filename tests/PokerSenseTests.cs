@@ -48,6 +48,9 @@ public class PokerSenseTests : Play
 		Do("pick Canvas/Lobby/Dropdown 7");
 		Assert.Equal(1000, Main.money);
 		Assert.False(Active("Canvas/NoMoney"));
+		Deal("c2 q3 h4 s7 c9 qt hk c3 s5");
+		Do("click NextStreet", "click NextStreet", "click NextStreet", "wait 2", "click OpenKash", "wait 0.1");
+		Assert.Equal(Find("Canvas/Results/BuyIn/Dropdown/Dropdown List").GetSiblingIndex() - 1, Find("Canvas/Results/BuyIn/Dropdown/Blocker").GetSiblingIndex());
 	}
 
 	[Fact]
