@@ -152,6 +152,9 @@ public class BattleGame : MonoBehaviour {
 		}
 
 		// Delays the first hole card by 0.2 s, and later cards come every 0.5 s.
+		gameStart = false;
+		razKurr = 1;
+		show = 0;
 		razKarts = 0.2f;
 	}
 

@@ -65,6 +65,18 @@ public class BattleTests : Play
 	}
 
 	[Fact]
+	public void ASecondBattleOnTheSameTableDealsAndSettlesAgain()
+	{
+		Start();
+		Showdown("h2 s5 c9 qj hk", "c3 q4", "s3 h4");
+		Do("click StartBattle", "wait 1.8");
+		Assert.Equal(new[] { 2, 2, 0 }, new[] { Shown(Battle.mys), Shown(Battle.battles), Shown(Battle.sets) });
+		Do("wait 7");
+		Assert.Equal(5, Shown(Battle.sets));
+		Assert.Equal(2, AchivmentsController.playedHands);
+	}
+
+	[Fact]
 	public void BattleResultsChooseTheNextStakeThenReplayOrGoToTheLobby()
 	{
 		Start();
