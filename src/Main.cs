@@ -148,11 +148,10 @@ public class Main : MonoBehaviour {
         public bool allStreets = false;
 
         /// <summary>
-        /// The win is cut to int after multiplying. Stakes times the larger multipliers that go
-        /// past int range would not fit.
+        /// The win is cut to whole chips after multiplying.
         /// </summary>
-        public int getWin() {
-            return (int)(getPersents() * money);
+        public long getWin() {
+            return (long)(getPersents() * (double)money);
         }
 
         /// <summary>

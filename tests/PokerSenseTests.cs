@@ -115,6 +115,18 @@ public class PokerSenseTests : Play
 	}
 
 	[Fact]
+	public void AnAllInBetOfMillionsOnARoyalFlushPaysInFull()
+	{
+		PlayerPrefs.SetString("money", "3000000");
+		Start();
+		Deal("c2 q3 ht hj hq hk ha c4 s7");
+		long stake = Main.totalMoney;
+		Do("click ShowBets", "click BetKombSel Canvas/Bets/View/Royal flush", "click MakeBet", "click BetMonSel Canvas/Bets/Bets/Viewport/Content/all in", "click MakeBet false");
+		Assert.Equal(0, Main.totalMoney);
+		Assert.Equal(100 + 1000 * stake, Main.money);
+	}
+
+	[Fact]
 	public void RiverPaysTheBuyInByTheCombinationAndShowsTheResults()
 	{
 		Start();
