@@ -106,15 +106,14 @@ public class BattlePlayer {
 	}
 
 	/// <summary>
-	/// Keeps the five lowest cards after an ascending sort; removes exactly two, so it assumes at
-	/// most seven cards.
+	/// Keeps the five lowest cards after an ascending sort and removes the rest.
 	/// </summary>
 	public void getBests()
 	{
 		if(masts.Count <= 5)
 			return;
 		sortMasts();
-		masts.RemoveRange(5,2);
+		masts.RemoveRange(5,masts.Count - 5);
 	}
 
 	/// <summary>
