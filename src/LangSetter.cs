@@ -174,6 +174,8 @@ public class LangSetter : MonoBehaviour {
 			inited = true;
 			return;
 		}
+		// A text or dropdown grouped under several types is translated on its first visit only.
+		HashSet<Object> done = new HashSet<Object>();
 		for(int i = 0 ; i < messages.Length ; i++)
 		{
 			if(messages[i] == null)
@@ -182,6 +184,8 @@ public class LangSetter : MonoBehaviour {
 			{
 				for(int j = 0 ; j < messages[i].texts.Length;j++)
 				{
+					if(!done.Add(messages[i].texts[j]))
+						continue;
 					messages[i].texts[j].text = translate(messages[i].texts[j].text);
 				}
 			}
@@ -189,6 +193,8 @@ public class LangSetter : MonoBehaviour {
 			{
 				for(int j = 0 ; j < messages[i].dropDowns.Length;j++)
 				{
+					if(!done.Add(messages[i].dropDowns[j]))
+						continue;
 					for(int k = 0 ; k < messages[i].dropDowns[j].options.Count;k++)
 					{
 						messages[i].dropDowns[j].options[k].text = translate(messages[i].dropDowns[j].options[k].text);
