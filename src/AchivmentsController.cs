@@ -54,6 +54,8 @@ public class AchivmentsController : MonoBehaviour
     int[] levels;
     LangSetter myLanguage;
     float timer = 0f;
+    int shown;
+    float listHeight = -1f;
 
     /// <summary>
     /// load must run before UpUI and Updates so the menu and the threshold checks use the saved
@@ -73,12 +75,15 @@ public class AchivmentsController : MonoBehaviour
     {
         // Every row but the template is removed first, so a rebuild never doubles the rows.
         // Destroy takes effect at the end of the frame, so the walk over the children is not
-        // disturbed.
+        // disturbed. The list goes back to its height before the first build.
         foreach (Transform tr in prefabUI.transform.parent)
         {
             if (tr.gameObject != prefabUI)
                 Destroy(tr.gameObject);
         }
+        if (listHeight < 0)
+            listHeight = prefabUI.transform.parent.GetComponent<RectTransform>().sizeDelta.y;
+        prefabUI.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(prefabUI.transform.parent.GetComponent<RectTransform>().sizeDelta.x, listHeight);
         // The template is active only while cloning, so the copies come out active but the
         // template itself stays hidden.
         prefabUI.SetActive(true);
@@ -479,9 +484,9 @@ public class AchivmentsController : MonoBehaviour
     static List<int> LevelTypesOnStack = new List<int>();
 
     /// <summary>
-    /// A positive timer means a notice is on screen; when it runs out, the shown entry is popped
-    /// from the end of all three parallel lists in the same frame, so the check below can show the
-    /// next one at once.
+    /// A positive timer means a notice is on screen; when it runs out, the shown entry is removed
+    /// from all three parallel lists in the same frame, so the check below can show the next one at
+    /// once.
     /// </summary>
     void Update()
     {
@@ -492,9 +497,9 @@ public class AchivmentsController : MonoBehaviour
             if (timer <= 0)
             {
                 popupUI.SetActive(false);
-                AchsOnStack.RemoveAt(AchsOnStack.Count - 1);
-                LevelsOnStack.RemoveAt(LevelsOnStack.Count - 1);
-                LevelTypesOnStack.RemoveAt(LevelTypesOnStack.Count - 1);
+                AchsOnStack.RemoveAt(shown);
+                LevelsOnStack.RemoveAt(shown);
+                LevelTypesOnStack.RemoveAt(shown);
             }
         }
 
@@ -504,6 +509,7 @@ public class AchivmentsController : MonoBehaviour
         if (AchsOnStack.Count > 0 && timer <= 0)
         {
             timer = 5;
+            shown = AchsOnStack.Count - 1;
             popupUI.SetActive(true);
             popupUI.transform.FindChild("Text").GetComponent<Text>().text =
                 myLanguage.translate(settings[LevelTypesOnStack[LevelTypesOnStack.Count - 1]].name) + " x " + Main.moneyStr(settings[LevelTypesOnStack[LevelTypesOnStack.Count - 1]].levels[LevelsOnStack[LevelsOnStack.Count - 1]].needed);

@@ -126,10 +126,10 @@ public class LanguageKontrol {
 		
 	}
 	/// <summary>
-	/// Parses lines like ok=Deal; the key is matched to a MessageType without regard to case, and
-	/// the value is everything after the first equals sign, trimmed. Lines without an equals sign
-	/// or with an unknown key are logged and skipped, and fields not listed keep their English
-	/// defaults.
+	/// Parses lines like ok=Deal; the key, trimmed, is matched to a MessageType without regard to
+	/// case, and the value is everything after the first equals sign, trimmed. Lines without an
+	/// equals sign or with an unknown key are logged and skipped, and fields not listed keep their
+	/// English defaults.
 	/// </summary>
 	public LanguageKontrol(string str)
 	{
@@ -142,7 +142,7 @@ public class LanguageKontrol {
 				continue;
 			}
 			string[] te = new string[2];
-			te[0] = x.Remove(x.IndexOf('='));
+			te[0] = x.Remove(x.IndexOf('=')).Trim();
 			te[1] = x.Remove(0,x.IndexOf('=')+1);
 			bool noError = false;
 			foreach(LangSetter.MessageType type in System.Enum.GetValues(typeof(LangSetter.MessageType)))
