@@ -81,9 +81,10 @@ public class AchivmentsController : MonoBehaviour
             if (tr.gameObject != prefabUI)
                 Destroy(tr.gameObject);
         }
+        RectTransform list = prefabUI.transform.parent.GetComponent<RectTransform>();
         if (listHeight < 0)
-            listHeight = prefabUI.transform.parent.GetComponent<RectTransform>().sizeDelta.y;
-        prefabUI.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(prefabUI.transform.parent.GetComponent<RectTransform>().sizeDelta.x, listHeight);
+            listHeight = list.sizeDelta.y;
+        list.sizeDelta = new Vector2(list.sizeDelta.x, listHeight);
         // The template is active only while cloning, so the copies come out active but the
         // template itself stays hidden.
         prefabUI.SetActive(true);

@@ -151,10 +151,10 @@ public class BattleGame : MonoBehaviour {
 			battles [3].enabled = false;
 		}
 
-		// Delays the first hole card by 0.2 s, and later cards come every 0.5 s.
 		gameStart = false;
 		razKurr = 1;
 		show = 0;
+		// Delays the first hole card by 0.2 s, and later cards come every 0.5 s.
 		razKarts = 0.2f;
 	}
 
