@@ -288,7 +288,7 @@ public class Main : MonoBehaviour {
         {
             // The last spin refill time is kept as a file time in a float, so it loses precision.
             // It is only used to check whether a whole day has passed.
-            long liveTimeInSecondsW = (long)PlayerPrefs.GetFloat("yesterday");
+            long lastRefill = (long)PlayerPrefs.GetFloat("yesterday");
             // The refill tops spins back up to 3 but never removes any. For example, 1 spin left
             // gives 2 more, and 5 spins left gives 0 more.
             int setsTotal = 3;
@@ -297,22 +297,20 @@ public class Main : MonoBehaviour {
             {
                 setsTotal = 0;
             }
-            TimeSpan resultAfter45270 = System.DateTime.UtcNow - System.DateTime.FromFileTimeUtc(liveTimeInSecondsW);
+            TimeSpan sinceRefill = System.DateTime.UtcNow - System.DateTime.FromFileTimeUtc(lastRefill);
             // The refill time only moves forward when a refill happens, so at most one top-up
             // happens per day since the last one.
-            if (resultAfter45270.Days > 0)
+            if (sinceRefill.Days > 0)
             {
-                string dataStrOld = "yesterday";
                 spins += setsTotal;
-                PlayerPrefs.SetFloat(dataStrOld, System.DateTime.UtcNow.ToFileTimeUtc());
+                PlayerPrefs.SetFloat("yesterday", System.DateTime.UtcNow.ToFileTimeUtc());
             }
             PlayerPrefs.SetInt("spins", spins);
         }
         else
         {
             // On the first run, only the clock is started, and the default of 3 spins stands.
-            string dataStrOld = "yesterday";
-            PlayerPrefs.SetFloat(dataStrOld, System.DateTime.UtcNow.ToFileTimeUtc());
+            PlayerPrefs.SetFloat("yesterday", System.DateTime.UtcNow.ToFileTimeUtc());
         }
         purhase = new ShopPurchasing();
         purhase.InitializePurchasing();
@@ -441,15 +439,15 @@ public class Main : MonoBehaviour {
         // out. Update repeats this check every frame.
         if (lives == 0)
         {
-            TimeSpan result45270 = nextLive - System.DateTime.UtcNow;
-            if (result45270.Minutes <= 0)
+            TimeSpan untilLive = nextLive - System.DateTime.UtcNow;
+            if (untilLive.Minutes <= 0)
             {
                 lives += 5;
             }
         }
 
-        Dropdown dropdown3 = languageDown.GetComponent<Dropdown>();
-        dropdown3.options.Clear();
+        Dropdown languageDropdown = languageDown.GetComponent<Dropdown>();
+        languageDropdown.options.Clear();
         string mylang = Application.systemLanguage.ToString();
         if (PlayerPrefs.HasKey("lang"))
         {
@@ -458,13 +456,13 @@ public class Main : MonoBehaviour {
 
         foreach (TextAsset text in locales)
         {
-            dropdown3.options.Add(new Dropdown.OptionData(text.name));
+            languageDropdown.options.Add(new Dropdown.OptionData(text.name));
             if (mylang == text.name)
             {
-                dropdown3.value = dropdown3.options.Count - 1;
+                languageDropdown.value = languageDropdown.options.Count - 1;
             }
         }
-        dropdown3.RefreshShownValue();
+        languageDropdown.RefreshShownValue();
         if (myLanguage == null)
         {
             foreach (TextAsset text in locales)
@@ -605,10 +603,10 @@ public class Main : MonoBehaviour {
             }
             else
             {
-                int gg = 0;
-                if (int.TryParse(p.text.Replace(" ", string.Empty), out gg))
+                int stake = 0;
+                if (int.TryParse(p.text.Replace(" ", string.Empty), out stake))
                 {
-                    if (gg == oltStavka && gg <= totalMoney)
+                    if (stake == oltStavka && stake <= totalMoney)
                     {
                         dropdown.value = se;
                         money = oltStavka;
@@ -767,8 +765,8 @@ public class Main : MonoBehaviour {
         }
         if (lives == 0)
         {
-            TimeSpan result45270 = nextLive - System.DateTime.UtcNow;
-            if (result45270.Minutes <= 0)
+            TimeSpan untilLive = nextLive - System.DateTime.UtcNow;
+            if (untilLive.Minutes <= 0)
             {
                 lives += 5;
             }
@@ -907,16 +905,16 @@ public class Main : MonoBehaviour {
 
     void OpenKash()
     {
-        Dropdown dropdown2 = null;
+        Dropdown dropdown = null;
         if (shows < 3)
         {
-            dropdown2 = dropDownUI.transform.FindChild("Dropdown").GetComponent<Dropdown>();
+            dropdown = dropDownUI.transform.FindChild("Dropdown").GetComponent<Dropdown>();
         }
         else
         {
-            dropdown2 = resultDownUI.GetComponent<Dropdown>();
+            dropdown = resultDownUI.GetComponent<Dropdown>();
         }
-        dropdown2.Show();
+        dropdown.Show();
     }
 
     private void ToggleShop()
@@ -1680,7 +1678,7 @@ public class Main : MonoBehaviour {
                 kombLab.GetComponent<Animation>().Play();
                 oltCombination = c;
 
-                Color blues = new Color(255 / 255.0f, 60 / 255.0f, 0 / 255.0f);
+                Color oranges = new Color(255 / 255.0f, 60 / 255.0f, 0 / 255.0f);
                 Color grays = new Color(0 / 255.0f, 0 / 255.0f, 0 / 255.0f, 95 / 255.0f);
                 foreach (GameObject g in kombUIs)
                 {
@@ -1689,7 +1687,7 @@ public class Main : MonoBehaviour {
                     Image sr = g.GetComponent<Image>();
                     if (cm == combinations[last])
                     {
-                        sr.color = blues;
+                        sr.color = oranges;
                         if (cm == Combination.royalFlush)
                         {
                             g.transform.FindChild("Text").GetComponent<Text>().color = Color.white;
@@ -1815,7 +1813,7 @@ public class Main : MonoBehaviour {
                     oltCombination = comb;
                 }
 
-                Color blues = new Color(255 / 255.0f, 60 / 255.0f, 0 / 255.0f);
+                Color oranges = new Color(255 / 255.0f, 60 / 255.0f, 0 / 255.0f);
                 Color grays = new Color(0 / 255.0f, 0 / 255.0f, 0 / 255.0f, 95 / 255.0f);
                 foreach (GameObject g in kombUIs)
                 {
@@ -1824,7 +1822,7 @@ public class Main : MonoBehaviour {
                     Image sr = g.GetComponent<Image>();
                     if (cm == combinations[last])
                     {
-                        sr.color = blues;
+                        sr.color = oranges;
                         if (cm == Combination.royalFlush)
                         {
                             g.transform.FindChild("Text").GetComponent<Text>().color = Color.white;
