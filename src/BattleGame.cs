@@ -470,7 +470,7 @@ public class BattleGame : MonoBehaviour {
 						}else{
 							// Three-player payout: a stake of 100 gives 100 back on result 0, 150
 							// on another draw value and 300 on a win.
-							tm = (long)((double)Main.money * 1.5);
+							tm = (long)(Main.money * 1.5);
 						}
 					}else{
 						tm = Main.money * 3;
@@ -483,9 +483,9 @@ public class BattleGame : MonoBehaviour {
 						main.GetComponent<AudioSource>().PlayOneShot(main.winAu);
 						// Two-player win pays twice the stake times the bonus factor. With a stake
 						// of 100 and a factor of 1.5, the payout is 300.
-						tm = (long)(((double)(Main.money * 2) * (double)Main.Bet.GetBattlePersents(olt)));
-						// The bonus text appears only for combinations above index 1.
-						if((int)olt > 1){
+						tm = (long)((double)(Main.money * 2) * Main.Bet.GetBattlePersents(olt));
+						// The bonus text appears only for combinations above one pair.
+						if(olt > Combination.onePair){
 							winCombinationUI.GetComponent<UnityEngine.UI.Text>().text = Mast.CombinationToString(olt) + " " + Main.myLanguage.bonus + " x" + Main.Bet.GetBattlePersents(olt);
 						}
 					}
