@@ -453,16 +453,16 @@ public class AchivmentsController : MonoBehaviour
     }
 
     /// <summary>
-    /// achsType is the position in settings, not an AchivmentType; it selects the name and the
-    /// award of the reached level. The chips are added to Main.totalMoney right away, so a bankRoll
-    /// target can be met on a later Updates call by the prizes alone.
+    /// settingsIndex selects the name and the award of the reached level. The chips are added to
+    /// Main.totalMoney right away, so a bankRoll target can be met on a later Updates call by the
+    /// prizes alone.
     /// </summary>
-    void OnAhive(AchivmentType type, int level, int achsType)
+    void OnAhive(AchivmentType type, int level, int settingsIndex)
     {
         AchsOnStack.Add(type);
         LevelsOnStack.Add(level);
-        LevelTypesOnStack.Add(achsType);
-        Main.totalMoney += settings[achsType].levels[level].award;
+        SettingsOnStack.Add(settingsIndex);
+        Main.totalMoney += settings[settingsIndex].levels[level].award;
         if (Main.main != null)
         {
             Main.main.totalMoneyTex.text = Main.moneyStr(Main.totalMoney);
@@ -482,7 +482,7 @@ public class AchivmentsController : MonoBehaviour
     /// </summary>
     static List<AchivmentType> AchsOnStack = new List<AchivmentType>();
     static List<int> LevelsOnStack = new List<int>();
-    static List<int> LevelTypesOnStack = new List<int>();
+    static List<int> SettingsOnStack = new List<int>();
 
     /// <summary>
     /// A positive timer means a notice is on screen; when it runs out, the shown entry is removed
@@ -500,7 +500,7 @@ public class AchivmentsController : MonoBehaviour
                 popupUI.SetActive(false);
                 AchsOnStack.RemoveAt(shown);
                 LevelsOnStack.RemoveAt(shown);
-                LevelTypesOnStack.RemoveAt(shown);
+                SettingsOnStack.RemoveAt(shown);
             }
         }
 
@@ -513,8 +513,8 @@ public class AchivmentsController : MonoBehaviour
             shown = AchsOnStack.Count - 1;
             popupUI.SetActive(true);
             popupUI.transform.FindChild("Text").GetComponent<Text>().text =
-                myLanguage.translate(settings[LevelTypesOnStack[LevelTypesOnStack.Count - 1]].name) + " x " + Main.moneyStr(settings[LevelTypesOnStack[LevelTypesOnStack.Count - 1]].levels[LevelsOnStack[LevelsOnStack.Count - 1]].needed);
-            popupUI.transform.FindChild("Prise").GetComponent<Text>().text = "+" + Main.moneyStr(settings[LevelTypesOnStack[LevelTypesOnStack.Count - 1]].levels[LevelsOnStack[LevelsOnStack.Count - 1]].award);
+                myLanguage.translate(settings[SettingsOnStack[SettingsOnStack.Count - 1]].name) + " x " + Main.moneyStr(settings[SettingsOnStack[SettingsOnStack.Count - 1]].levels[LevelsOnStack[LevelsOnStack.Count - 1]].needed);
+            popupUI.transform.FindChild("Prise").GetComponent<Text>().text = "+" + Main.moneyStr(settings[SettingsOnStack[SettingsOnStack.Count - 1]].levels[LevelsOnStack[LevelsOnStack.Count - 1]].award);
         }
     }
 

@@ -152,15 +152,15 @@ public class BattlePlayer {
 			for(int i = combins.Count -1 ;i>= 0;i--)
 			{
 				Mast[] bests = Mast.getByCombination(combins[i],masts.ToArray(),true);
-				bool order = false;
+				bool usesHole = false;
 				foreach(Mast m in bests)
 				{
 					if(m == h1 || m == h2)
 					{
-						order=  true;
+						usesHole=  true;
 					}
 				}
-				if(!order)
+				if(!usesHole)
 					combins.RemoveAt(i);
 			}
 		}
@@ -176,8 +176,8 @@ public class BattlePlayer {
 		List<Mast> lst = new List<Mast>(masts);
 		lst.Remove(h1);
 		lst.Remove(h2);
-		Combination[] combins2 = Mast.combination(lst.ToArray(),true);
-		if(combins2.Length > 0 && combins2[combins2.Length -1] == getCombination()){
+		Combination[] boardCombins = Mast.combination(lst.ToArray(),true);
+		if(boardCombins.Length > 0 && boardCombins[boardCombins.Length -1] == getCombination()){
 			return true;
 		}
 		return false;

@@ -16,8 +16,7 @@ public class ConstrantToViewSprites : MonoBehaviour {
 		v.z = 0f;
 		if(!X)
 		{
-			Vector3 v2 = transform.position;
-			v.x = v2.x;
+			v.x = transform.position.x;
 		}
 		if(!Y)
 		{
